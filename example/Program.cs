@@ -17,8 +17,8 @@ Console.WriteLine($"Session players: {runner.PlayerCount}, lobby members: {Steam
 Lobby lobby = new Lobby { Runner = runner, lobbyPlayer = new NetworkObject() };
 for (int i = 0; i < spawnCount; i++)
     lobby.playerSpawns.Add(new Transform { position = new Vector3(i * 10, 0, 0) });
-for (; lobby.spawnedPlayers < runner.PlayerCount; lobby.spawnedPlayers++)
+while (lobby.spawnedPlayers < runner.PlayerCount)
 {
     lobby.SpawnPlayer();
-    Console.WriteLine($"Player {lobby.spawnedPlayers + 1} at {runner.Spawned[^1].transform.position}");
+    Console.WriteLine($"Player {lobby.spawnedPlayers} at {runner.Spawned[^1].transform.position}");
 }

@@ -119,7 +119,8 @@ namespace CrimeSimMaxPlayers
                 $"[Lobby] 玩家在出生点索引 {idx} 生成（原始序号 {__instance.spawnedPlayers}）"
             );
             // Skips the game's method so the player is not spawned twice; spawnedPlayers is
-            // neither read afterwards nor advanced here.
+            // advanced here in its place.
+            __instance.spawnedPlayers++;
             return false;     // 跳过原方法
         }
     }

@@ -14,5 +14,6 @@ public class Lobby : NetworkBehaviour
     {
         Transform spawn = playerSpawns[spawnedPlayers];
         Runner.Spawn(lobbyPlayer, spawn.position, spawn.rotation);
+        spawnedPlayers++;
     }
 }

@@ -52,6 +52,7 @@ public class PluginTests
             lobby.playerSpawns.Add(new Transform { position = new Vector3(i, 0, 0) });
         lobby.SpawnPlayer();
         Assert.Equal(new Vector3(spawnIndex, 0, 0), Assert.Single(lobby.Runner.Spawned).transform.position);
+        Assert.Equal(spawnedPlayers + 1, lobby.spawnedPlayers);
     }
 
     [Fact]
