@@ -32,8 +32,7 @@ namespace CrimeSimMaxPlayers
             );
 
             Log = Logger;
-            Harmony harmony = new Harmony(Guid);
-            harmony.PatchAll();
+            new Harmony(Guid).PatchAll();
 
             Log.LogInfo($"{Name} 已加载，当前人数上限: {MaxPlayers.Value}");
         }
